@@ -87,9 +87,9 @@ public class UIManager : MonoBehaviour
 
     private void UpdateAudioSetting()
     {
-        // A Sound value of 0, which is also what an unset key returns, means sound on. Any other
-        // value mutes the audio and dims both sound buttons to 30% alpha.
-        if(PlayerPrefs.GetInt("Sound") == 0)
+        // Any Sound value other than 0 means sound on. A value of 0, which is also what an unset key
+        // returns, mutes the audio and dims both sound buttons to 30% alpha.
+        if(PlayerPrefs.GetInt("Sound") != 0)
         {
             AudioManager.Instance.AudioSource.mute = false;
             ButtonSettingAudio.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
