@@ -63,13 +63,14 @@ public static class Commands
     static void Click(string name)
     {
         GameObject clicked = Find(name, live => live.GetComponent<Button>()?.enabled == true || live.GetComponent<IPointerClickHandler>() != null);
+        Button button = clicked?.GetComponent<Button>();
         if (clicked == null)
         {
             Console.WriteLine($"{name} can't be clicked");
         }
-        else if (clicked.GetComponent<Button>()?.enabled == true)
+        else if (button?.enabled == true)
         {
-            clicked.GetComponent<Button>().onClick.Invoke();
+            button.onClick.Invoke();
         }
         else
         {
