@@ -89,11 +89,11 @@ public class MeleeEnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the x velocity is cleared after the delay; y is taken from this enemy's own body.
+    /// Only the x velocity is cleared after the delay; the body's own y velocity is kept.
     /// </summary>
     IEnumerator CoStopFightOff(Rigidbody2D _rbPirates)
     {
         yield return new WaitForSeconds(0.5f);
-        _rbPirates.velocity = new Vector2(0, rb.velocity.y);
+        _rbPirates.velocity = new Vector2(0, _rbPirates.velocity.y);
     }
 }

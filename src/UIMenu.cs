@@ -33,10 +33,10 @@ public class UIMenu : MonoBehaviour
         // to 1.
         for (float i = 0; i <= 5; i++)
         {
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSecondsRealtime(0.1f);
             _effectImage.color = new Color(0, 0, 0, i / 5);
         }
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSecondsRealtime(0.5f);
         SceneManager.LoadScene("GamePlay");
 
         // Runs after LoadScene is queued, so time scale is 1 again in the new scene even if a
