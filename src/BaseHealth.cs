@@ -48,7 +48,7 @@ public class BaseHealth : MonoBehaviour
     {
         // Scales the first child of the health bar along x, so 30 of 100 health gives 0.3;
         // MaxHealth must not be zero.
-        HealthSlide.transform.GetChild(0).localScale = new Vector3((float)_currentHealth / (float)_maxHealth, 1, 1);
+        HealthSlide.transform.GetChild(0).localScale = new Vector3((float)_currentHealth / _maxHealth, 1, 1);
     }
 
     public virtual void Die()

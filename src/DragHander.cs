@@ -124,7 +124,7 @@ public class DragHander : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                     // The unit takes the drop's x but the lane's own y. A drop at (3.2, 1.4) on a
                     // lane at y 0.9 spawns at (3.2, 0.9, 0).
                     Vector3 Pos = new Vector3(hitInfo.point.x, hitInfo.collider.gameObject.transform.position.y, 0);
-                    GameObject CharacterSpawm = Instantiate(CharacterObj, Pos, transform.rotation);
+                    Instantiate(CharacterObj, Pos, transform.rotation);
 
                     timer = 0;
                     currentCount = CountDown;

@@ -405,7 +405,7 @@ public class UIManager : MonoBehaviour
         // The tutorial enemy always appears at the fixed point (10, 0.9).
         Vector3 EnemyPos = new Vector3(10f, 0.9f, 0);
         PanelTutorial.SetActive(false);
-        GameObject CharacterSpawm = Instantiate(EnemyTutorial, EnemyPos, transform.rotation);
+        Instantiate(EnemyTutorial, EnemyPos, transform.rotation);
         PanelTutorial2.SetActive(true);
     }
     public void HideAllToturial()
