@@ -175,20 +175,20 @@ public class LongPiratesController : MonoBehaviour
     /// <summary>
     /// Called with 1 or 2; any other count fires nothing, and only the two-bullet shot plays sound.
     /// </summary>
-    public void Shoot(int _bunletCount)
+    public void Shoot(int _bulletCount)
     {
-        if (_bunletCount == 2)
+        if (_bulletCount == 2)
         {
-            StartCoroutine(CoDelayShootBunlet());
+            StartCoroutine(CoDelayShootBullet());
         }
 
-        if (_bunletCount == 1)
+        if (_bulletCount == 1)
         {
             Instantiate(Bullet, ShootPositionGun1.position, transform.rotation);
         }
     }
 
-    IEnumerator CoDelayShootBunlet()
+    IEnumerator CoDelayShootBullet()
     {
         AudioManager.Instance.PlayShootAudio();
         Instantiate(Bullet, ShootPositionGun1.position, transform.rotation);

@@ -91,9 +91,9 @@ public class MeleeEnemyController : MonoBehaviour
     /// <summary>
     /// Only the x velocity is cleared after the delay; the body's own y velocity is kept.
     /// </summary>
-    IEnumerator CoStopFightOff(Rigidbody2D _rbPirates)
+    IEnumerator CoStopFightOff(Rigidbody2D _rbPushed)
     {
         yield return new WaitForSeconds(0.5f);
-        _rbPirates.velocity = new Vector2(0, _rbPirates.velocity.y);
+        _rbPushed.velocity = new Vector2(0, _rbPushed.velocity.y);
     }
 }
