@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules that play rests on, one group of cases a test.</summary>
 public class RuleTests : GameTest
 {
     static GameObject[] Items => GameObject.FindGameObjectsWithTag("Power").Concat(GameObject.FindGameObjectsWithTag("Coin")).ToArray();

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job in the jobs list, played through the example's commands.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing a player does or sees, played through the example's commands.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
     public void MenuOpensWithMusicAndKeepsOneAudioManager()
